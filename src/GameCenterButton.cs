@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameCenterButton : ButtonClass
+{
+	/// <summary>
+	/// Tapping plays feedback but performs no action.
+	/// </summary>
+	public override void DoButton()
+	{
+	}
+}

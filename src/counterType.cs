@@ -1,0 +1,10 @@
+/// <summary>
+/// Choices for which counters are used alongside score.
+/// </summary>
+public enum counterType
+{
+	None,
+	Both,
+	TimeAndScore,
+	StepsAndScore
+}
