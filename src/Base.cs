@@ -35,7 +35,7 @@ public class Base : MonoBehaviour {
 		// Waits 0.1 s so LevelManager.instance and its line colour are ready first.
 		yield return new WaitForSeconds(0.1f);
 		LevelManager = LevelManager.instance;
-		if(color == colorType.Default) {
+		if(color == colorType.NONE) {
 			Colors.instance.SetColor(gameObject, LevelManager.normalLineColor);
 		}else{
 			Colors.instance.SetColor(gameObject, color);
@@ -49,7 +49,7 @@ public class Base : MonoBehaviour {
 		if(!isFree) {
 			for(int i = 0; i < connectionsToBases.Length; i++) {
 				if(connectionsToBases[i].isFree) {
-					if(basesColor.Length == 0 || basesColor[i] == colorType.Default) {
+					if(basesColor.Length == 0 || basesColor[i] == colorType.NONE) {
 						return true;
 					}else if(basesColor[i] == curItem.color) {
 						return true;

@@ -10,7 +10,7 @@ public class Colors : MonoBehaviour {
 	public SpriteRenderer arrow;
 	public LineRenderer line;
 	/// <summary>
-	/// Indexed by the numeric value of colorType: Default 0, Blue 1 through Violet 7, so the array
+	/// Indexed by the numeric value of colorType: NONE 0, Blue 1 through Violet 7, so the array
 	/// needs at least eight entries in that order.
 	/// </summary>
 	public Color[] colors;
@@ -23,7 +23,7 @@ public class Colors : MonoBehaviour {
 	/// colour unchanged.
 	/// </summary>
 	public void SetColor(GameObject Obj, colorType ObjColor) {
-		if(ObjColor == colorType.Default) {
+		if(ObjColor == colorType.NONE) {
 			Obj.GetComponent<SpriteRenderer>().color = colors[0];
 		}else if(ObjColor == colorType.Blue) {
 			Obj.GetComponent<SpriteRenderer>().color = colors[1];
@@ -48,7 +48,7 @@ public class Colors : MonoBehaviour {
 	/// </summary>
 	public void SetLineColor(LineRenderer line, colorType ObjColor) {
 		Line BackgroundLine = line.GetComponent<Line>();
-		if(ObjColor == colorType.Default) {
+		if(ObjColor == colorType.NONE) {
 			line.SetColors(colors[0],colors[0]);
 			BackgroundLine.color = colors[0];
 		}else if(ObjColor == colorType.Blue) {

@@ -34,6 +34,36 @@ public partial class CountDownButton : ButtonClass
 	}
 	
 	
+	/// <summary>
+	/// Counts nr down to 0, one number a second with a shake, stronger for the last three; at 0
+	/// the rocket lifts off.
+	/// </summary>
+	IEnumerator Count()
+	{
+		Hand.DOFade(0, 0.5f);
+		while(nr > 0)
+		{
+			yield return new WaitForSeconds(1);
+			nr--;
+			TextMesh.text = nr.ToString();
+			if(nr > 3)
+			{
+				SmallCameraShake();
+			}
+			else
+			{
+				MediumCameraShake();
+			}
+		}
+		foreach(GameObject item in Particles)
+		{
+			item.SetActive(true);
+		}
+		LongCameraShake();
+		Spaceship.transform.DOLocalMoveY(60, 6f).SetEase(Ease.InCubic).SetRelative();
+		StartCoroutine(Exit());
+	}
+	
 	public void SmallCameraShake()
 	{
 		// Position saved first so the camera group is moved back after the shake ends.

@@ -52,7 +52,7 @@ public class Item : MonoBehaviour {
 	bool isLineColor(int i) {
 		// Check if line color of Base is the same as this Item
 		if(curBase.basesColor.Length > 0) {
-			if(color == curBase.basesColor[i] || curBase.basesColor[i] == colorType.Default) {
+			if(color == curBase.basesColor[i] || curBase.basesColor[i] == colorType.NONE) {
 				return true;
 			}else{
 				return false;

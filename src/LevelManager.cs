@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using DG.Tweening;
 
 public partial class LevelManager : MonoBehaviour
 {
@@ -157,6 +158,19 @@ public partial class LevelManager : MonoBehaviour
                 Items[i].Body.GetComponent<Animator>().enabled = false; 
                 Items[i].Body.transform.localPosition = new Vector2(Items[i].Body.transform.localPosition.x , 10);  
                 Items[i].Shadow.color = new Color(1,1,1,0);
+            }
+        }
+    }
+    
+    /// <summary>
+    /// The lifted robots fall back to local y 0 while their shadows fade in; each robot's animator
+    /// starts once it has landed.
+    /// </summary>
+    void DropItems() {
+        if(dropItems) {
+            for(int i = 1; i < Items.Count; i++) {
+                Items[i].Body.transform.DOLocalMoveY(0, 1f).SetEase(Ease.OutBounce).OnComplete(Items[i].enableAnimator);
+                Items[i].Shadow.DOFade(1, 1f);
             }
         }
     }
@@ -405,7 +419,7 @@ public partial class LevelManager : MonoBehaviour
     
     /// <summary>
     /// A link listed on both bases is a two-way line and is drawn once, from the first base in
-    /// sorted order. A link listed on only one side is one-way and gets an arrow. Yellow in
+    /// sorted order. A link listed on only one side is one-way and gets an arrow. NONE in
     /// basesColor means the normal line color.
     /// </summary>
     void GenerateLines() {        
@@ -414,7 +428,7 @@ public partial class LevelManager : MonoBehaviour
             for(int j = 0; j < Bases[i].connectionsToBases.Length; j++) {
                 colorType lineColor = normalLineColor;               
                 if(Bases[i].basesColor.Length > j) {
-                    if(Bases[i].basesColor[j] != colorType.Yellow) {
+                    if(Bases[i].basesColor[j] != colorType.NONE) {
                         lineColor = Bases[i].basesColor[j];
                     }   
                 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class Line : MonoBehaviour
@@ -6,6 +7,7 @@ public class Line : MonoBehaviour
     public Color color;
     public Color faded;
     public SpriteRenderer arrow;
+    float fadeTime = 0.5f;
 
     private void Awake()
     {
@@ -31,6 +33,31 @@ public class Line : MonoBehaviour
         if (arrow != null)
         {
             arrow.color = color;
+        }
+    }
+
+    public void FadeIn()
+    {
+        StartCoroutine(Fade(new Color(color.r, color.g, color.b, 0), color));
+    }
+
+    public void FadeOut()
+    {
+        StartCoroutine(Fade(color, faded));
+    }
+
+    IEnumerator Fade(Color from, Color to)
+    {
+        for (float t = 0; ; t += Time.deltaTime)
+        {
+            Color curColor = Color.Lerp(from, to, t / fadeTime);
+            lineRenderer.SetColors(curColor, curColor);
+            if (arrow != null)
+            {
+                arrow.color = curColor;
+            }
+            if (t >= fadeTime) yield break;
+            yield return null;
         }
     }
 }

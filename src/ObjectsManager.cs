@@ -2,21 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// The values index DoodadsList, so they must stay between 0 and numberOfColors minus 1.
-/// </summary>
-public enum colorType
-{
-    NONE = 0,
-    BLUE = 1,
-    RED = 2,
-    GREEN = 3,
-    ORANGE = 4,
-    WHITE = 5,
-    BLACK = 6,
-    VIOLET = 7
-};
-
 public class ObjectsManager : MonoBehaviour
 {
 
@@ -56,13 +41,13 @@ public class ObjectsManager : MonoBehaviour
     {
         DoodadsList = new List<Doodads>[numberOfColors];
         DoodadsList[(int)colorType.NONE] = NONEDoodads;
-        DoodadsList[(int)colorType.BLUE] = BlueDoodads;
-        DoodadsList[(int)colorType.RED] = RedDoodads;
-        DoodadsList[(int)colorType.GREEN] = GreenDoodads;
-        DoodadsList[(int)colorType.ORANGE] = OrangeDoodads;
-        DoodadsList[(int)colorType.WHITE] = WhiteDoodads;
-        DoodadsList[(int)colorType.BLACK] = BlackDoodads;
-        DoodadsList[(int)colorType.VIOLET] = VioletDoodads;
+        DoodadsList[(int)colorType.Blue] = BlueDoodads;
+        DoodadsList[(int)colorType.Red] = RedDoodads;
+        DoodadsList[(int)colorType.Green] = GreenDoodads;
+        DoodadsList[(int)colorType.Orange] = OrangeDoodads;
+        DoodadsList[(int)colorType.White] = WhiteDoodads;
+        DoodadsList[(int)colorType.Black] = BlackDoodads;
+        DoodadsList[(int)colorType.Violet] = VioletDoodads;
     }
 
 

@@ -118,7 +118,7 @@ public class Solver : MonoBehaviour
                 {
                     return true;
                 }
-                else if (targetBaseToMoveFrom.basesColor[index] == BaseColor.NONE)
+                else if (targetBaseToMoveFrom.basesColor[index] == colorType.NONE)
                 {
                     return true;
                 }
