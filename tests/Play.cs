@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game from the example's scenes with a prefs file of its own, and plays it by commands.</summary>
+public abstract class Play : IDisposable
+{
+	readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+
+	/// <summary>Saved progress first ("key=value", numbers as ints), then the start scene.</summary>
+	protected void Start(params string[] saved)
+	{
+		Host.Reset();
+		PlayerPrefs.FilePath = prefs;
+		foreach(string s in saved)
+		{
+			string[] kv = s.Split('=');
+			if(int.TryParse(kv[1], out int i) && !kv[0].StartsWith("lA")) PlayerPrefs.SetInt(kv[0], i);
+			else PlayerPrefs.SetString(kv[0], kv[1]);
+		}
+		UnityEngine.Random.InitState(7);
+		Game.Start(prefs);
+	}
+
+	/// <summary>A later start: tutorial seen, on the star map once it has settled.</summary>
+	protected void StartOnStarMap(params string[] saved)
+	{
+		Start(["FirstTimeTutorial=1", .. saved]);
+		Wait(10);
+	}
+
+	protected static void Wait(float seconds) => Game.Wait(seconds);
+	protected static void Tap(string name) => Assert.Equal("tapped " + name, Game.Run("tap " + name));
+	protected static GameObject Find(string name) => Game.Find(name);
+	protected static T Get<T>() => Game.Get<T>();
+	protected static LevelManager Level => GameManager.instance.CurrentLevel;
+
+	protected static void OpenLevel(string name)
+	{
+		Tap(name);
+		Wait(4);
+	}
+
+	public void Dispose() => File.Delete(prefs);
+}
