@@ -287,7 +287,8 @@ public static class Scenes
 		intro.TutorialLevel = tutorial1;
 		LevelManager level1 = Level("Level 1", Triangle, new[] { 1, 2, 0 }), level2 = Level("Level 2", Square, new[] { 3, 0, 1, 2 });
 		LevelSelect planet1 = Planet("Level 1", -1.5f, 0, level1, 1), planet2 = Planet("Level 2", 1.5f, 5, level2, 2);
-		LevelSelect planet3 = Planet("Level 3", -1, 10, Level("Level 3", Triangle, new[] { 2, 0, 1 }), 3);
+		LevelManager level3 = Level("Level 3", Triangle, new[] { 2, 0, 1 });
+		LevelSelect planet3 = Planet("Level 3", -1, 10, level3, 3);
 		planet1.unlocked = true;
 		planet1.UnlockOnSuccess = new[] { planet2 };
 		planet2.UnlockOnSuccess = new[] { planet3 };
@@ -299,13 +300,26 @@ public static class Scenes
 		formation.neededLevels = new[] { planet1, planet2, planet3 };
 		progress.Formations = new[] { formation };
 
-		ModeSelect random = gm.RandomMode = progress.RandomMode = Button<ModeSelect>("RandomMode", null, 0, 113, 0, 2, 2);
+		ModeSelect Mode(string name, float y, counterType type)
+		{
+			ModeSelect mode = Button<ModeSelect>(name, null, 0, y, 0, 2, 2);
+			mode.RandomLevels = new[] { level1, level3 };
+			mode.counterType = type;
+			mode.QuestionMark = Sprite("QuestionMark", mode.transform, 0, 0, -0.1f).gameObject;
+			return mode;
+		}
+		ModeSelect random = gm.RandomMode = progress.RandomMode = Mode("RandomMode", 113, counterType.Both);
 		random.RandomMode = true;
-		random.RandomLevels = new[] { level1, level2 };
-		random.counterType = counterType.Both;
-		random.QuestionMark = Sprite("QuestionMark", random.transform, 0, 0, -0.1f).gameObject;
 		random.QuestionMark.SetActive(false);
 		random.Lock = Sprite("RandomLock", random.transform, 0, 0, -0.1f).gameObject;
+		ModeSelect scoreMode = Mode("ScoreMode", 17, counterType.TimeAndScore);
+		scoreMode.unlocked = true;
+		ScoreMenu score = scoreMode.ScoreMenu = Obj("ScoreMenu", null, 100, 0, -15).AddComponent<ScoreMenu>();
+		score.Current = Text("Current", score.transform, 0, 2, "");
+		score.Best = Text("Best", score.transform, 0, 0.5f, "");
+		score.TextMeshes = new[] { score.Current, score.Best, Text("BestLabel", score.transform, -2, 0.5f, "Best") };
+		score.Buttons = new[] { Button<Ingame_BackToMenu>("ScoreBack", score.transform, 0, -2).GetComponent<SpriteRenderer>() };
+		Prefab(score);
 		GoToRandomModeButton toRandom = gm.GoToRandomButton = Button<GoToRandomModeButton>("GoToRandom", null, 3, -5);
 		toRandom.sprite = toRandom.GetComponent<SpriteRenderer>();
 		toRandom.gameObject.SetActive(false);

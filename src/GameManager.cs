@@ -132,6 +132,7 @@ public class GameManager : MonoBehaviour {
 
 	public void DisableAllCounters() {
 		GUICounter.gameObject.SetActive(false);
+		foreach(Counter c in Counters) c.gameObject.SetActive(false);
 	}
 
 	/// <summary>

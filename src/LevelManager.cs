@@ -264,8 +264,18 @@ public partial class LevelManager : MonoBehaviour
         if(saveSuccess) GameProgress.instance.SaveSuccess(currentLevelSelect.LevelNumber, timeSuccess, stepsSuccess);
     }
     
+    /// <summary>
+    /// A mode run ends once, when the counter it runs on is used up; Both and None never end.
+    /// </summary>
     public void CheckIfEndMode() {      
         if(curMode == null) return;                 
+        if(ended) return;
+        if((curMode.counterType == counterType.TimeAndScore && currentTime < 0) || (curMode.counterType == counterType.StepsAndScore && currentSteps < 0)) {
+            ended = true;
+            timeRunning = false;
+            GameManager.instance.canPlay = false;
+            curMode.ShowScore(Colors.instance.colors[(int)normalLineColor]);
+        }
     }
     
     public IEnumerator EndLevel() {
@@ -278,13 +288,17 @@ public partial class LevelManager : MonoBehaviour
             UpdateLevelProgressOnSuccess(true);
         } else {
             UpdateLevelProgressOnSuccess(false);
+            // What is left of both counters is added, neither below zero.
+            curMode.AddScore(Mathf.Max(currentSteps, 0) + Mathf.Max((int)currentTime, 0));
         }                            
         if(showAwards) {            
             GameManager.instance.GetGUIAwards();
             StartCoroutine(GameManager.instance.GUIAwards.ShowAwards(timeSuccess,stepsSuccess));            
         } else if(isTutorial) { 
             StartCoroutine(tutorialSequence.LoadNextTutotial()); 
-        } 
+        } else if(!ended) {
+            curMode.loadNext((int)curMode.curScore);
+        }
     }
     
     /// <summary>

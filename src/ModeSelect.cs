@@ -15,6 +15,7 @@ public class ModeSelect : ButtonClass
     public GameObject QuestionMark;
     public GameObject Lock;
     public counterType counterType;
+    public ScoreMenu ScoreMenu;
 
 
     public override void DoButton()
@@ -22,6 +23,7 @@ public class ModeSelect : ButtonClass
         if (unlocked)
         {
             ended = false;
+            curScore = 0;
             GameManager.instance.SwitchToMode(this);
         }
     }
@@ -51,6 +53,25 @@ public class ModeSelect : ButtonClass
     }
 
 
+
+    /// <summary>
+    /// Ends the run: the best score of this mode is kept under its name, and the score menu is
+    /// parented to the level so it goes with it.
+    /// </summary>
+    public void ShowScore(Color color)
+    {
+        ended = true;
+        string key = "best" + name;
+        if ((int)curScore > PlayerPrefs.GetInt(key))
+        {
+            PlayerPrefs.SetInt(key, (int)curScore);
+        }
+        ScoreMenu menu = Instantiate(ScoreMenu, ScoreMenu.transform.position, ScoreMenu.transform.rotation) as ScoreMenu;
+        menu.transform.parent = curLevel.transform;
+        menu.ChangeColors(color);
+        menu.Current.text = curScore.ToString();
+        menu.Best.text = PlayerPrefs.GetInt(key).ToString();
+    }
 
     public void Unlock()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,42 @@ public abstract class Play : IDisposable
 		Tap(name);
 		Wait(4);
 	}
+
+	/// <summary>Solves a level of three bases as a player would: first the robot whose base is free, else one off its colour.</summary>
+	protected static void SolveTriangle()
+	{
+		for(int i = 0; i < 6 && GameManager.instance.canPlay; i++)
+		{
+			Item[] robots = Level.Bases.Where(b => b.curItem != null).Select(b => b.curItem).ToArray();
+			Item robot = robots.FirstOrDefault(r => r.color == Level.freeBase.color) ?? robots.FirstOrDefault(r => r.color != r.curBase.color) ?? robots[0];
+			Tap(robot.name);
+			Wait(0.6f);
+		}
+	}
+
+	/// <summary>The first start's intro and both tutorial levels, up to the intro's next page.</summary>
+	protected static void PlayTutorialLevels()
+	{
+		Wait(6);
+		Tap("TextNext");
+		Wait(15);
+		Tap("TextNext");
+		Wait(2);
+		Tap("TextNext");
+		Wait(7);
+		Tap("PageNext");
+		Wait(2);
+		Tap("Robot Blue");
+		Wait(10);
+		Tap("PageNext");
+		Wait(2);
+		Tap("Robot Blue");
+		Wait(0.6f);
+		Tap("Robot Red");
+		Wait(9);
+	}
+
+	protected static string Text(string name) => Find(name).GetComponent<TextMesh>().text;
 
 	public void Dispose() => File.Delete(prefs);
 }

@@ -65,6 +65,7 @@ namespace UnityEngine
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public const float PI = (float)Math.PI;
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 		public static float DeltaAngle(float current, float target)
 		{
