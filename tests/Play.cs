@@ -42,7 +42,7 @@ public abstract class Play : IDisposable
 	protected static void OpenLevel(string name)
 	{
 		Tap(name);
-		Wait(4);
+		Wait(4.5f);
 	}
 
 	/// <summary>Solves a level of three bases as a player would: first the robot whose base is free, else one off its colour.</summary>
