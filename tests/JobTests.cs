@@ -148,6 +148,22 @@ public class JobTests : Play
 	}
 
 	[Fact]
+	public void SolvingLevelOneFadesItsLinesSavesItUnlocksLevelTwoAndShowsTheAwards()
+	{
+		StartOnStarMap();
+		OpenLevel("Level 1");
+		Tap("Robot Blue");
+		Wait(0.6f);
+		Tap("Robot Red");
+		Wait(4);
+		Assert.Equal("111", PlayerPrefs.GetString("lA1"));
+		Assert.True(GameProgress.instance.LevelButtons[2].unlocked);
+		Assert.Single(GameProgress.instance.PlanetLines);
+		Assert.Equal(1.5f, GameManager.instance.GUIAwards.NextButton.transform.localPosition.x, 2);
+		Assert.All(Level.GetComponentsInChildren<Line>(), l => Assert.Equal(l.faded, l.GetComponent<LineRenderer>().startColor));
+	}
+
+	[Fact]
 	public void NextGoesOnToTheNextPlanetAndMenuBackToTheStarMap()
 	{
 		StartOnStarMap("lA1=111");
