@@ -17,6 +17,7 @@ namespace UnityEngine
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public Coroutine handle = new Coroutine();
 			public float resumeAt;
+			public int frame;
 			public YieldInstruction waitFor;
 		}
 
@@ -29,7 +30,7 @@ namespace UnityEngine
 		static List<Object> toDestroy = new List<Object>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-		static int suspended;
+		static int suspended, frame;
 		public static bool quit;
 
 		public static IEnumerable<GameObject> Objects => Live.Where(g => !g.destroyed);
@@ -113,6 +114,7 @@ namespace UnityEngine
 		/// <summary>One frame: Start, Update, mouse messages, coroutines and invokes, tweens, destroys.</summary>
 		public static void Frame(float deltaTime)
 		{
+			frame++;
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			foreach(MonoBehaviour mb in behaviours.ToList())
@@ -159,13 +161,14 @@ namespace UnityEngine
 		{
 			if(r.handle.done) return;
 			if(r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { End(r); return; }
-			if(Time.time < r.resumeAt || (r.waitFor != null && r.waitFor.keepWaiting)) return;
+			if(frame == r.frame || Time.time < r.resumeAt || (r.waitFor != null && r.waitFor.keepWaiting)) return;
 			Advance(r);
 		}
 
 		static void Advance(Routine r)
 		{
 			r.waitFor = null;
+			r.frame = frame;
 			while(r.stack.Count > 0)
 			{
 				bool more;
