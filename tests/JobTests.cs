@@ -43,13 +43,7 @@ public class JobTests : Play
 	public void TutorialLevelsAllowPlayOnTheirPageAndChainBackToTheIntro()
 	{
 		Start();
-		Wait(6);
-		Tap("TextNext");
-		Wait(15);
-		Tap("TextNext");
-		Wait(2);
-		Tap("TextNext");
-		Wait(7);
+		PlayIntro();
 		Assert.Equal("Tutorial Level 1(Clone)", Level.name);
 		Assert.False(GameManager.instance.canPlay);
 		Tap("PageNext");

@@ -57,8 +57,8 @@ public abstract class Play : IDisposable
 		}
 	}
 
-	/// <summary>The first start's intro and both tutorial levels, up to the intro's next page.</summary>
-	protected static void PlayTutorialLevels()
+	/// <summary>The first start's intro pages, up to the first tutorial level.</summary>
+	protected static void PlayIntro()
 	{
 		Wait(6);
 		Tap("TextNext");
@@ -67,6 +67,12 @@ public abstract class Play : IDisposable
 		Wait(2);
 		Tap("TextNext");
 		Wait(7);
+	}
+
+	/// <summary>The intro and both tutorial levels, up to the intro's next page.</summary>
+	protected static void PlayTutorialLevels()
+	{
+		PlayIntro();
 		Tap("PageNext");
 		Wait(2);
 		Tap("Robot Blue");
