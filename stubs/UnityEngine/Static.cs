@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch { public TouchPhase phase; }
 
