@@ -68,9 +68,8 @@ public static class Game
 		GameObject target = Find(name) ?? throw new ArgumentException("nothing called " + name);
 		BoxCollider box = target.GetComponent<BoxCollider>() ?? throw new ArgumentException(name + " can't be tapped");
 		Camera cam = Camera.main;
-		Vector3 size = Vector3.Scale(box.size, box.transform.lossyScale) / 2;
-		Vector3 lo = cam.WorldToScreenPoint(box.transform.position + Vector3.Scale(box.center, box.transform.lossyScale) - size);
-		Vector3 hi = cam.WorldToScreenPoint(box.transform.position + Vector3.Scale(box.center, box.transform.lossyScale) + size);
+		Vector3 center = box.transform.position + Vector3.Scale(box.center, box.transform.lossyScale), half = Vector3.Scale(box.size, box.transform.lossyScale) / 2;
+		Vector3 lo = cam.WorldToScreenPoint(center - half), hi = cam.WorldToScreenPoint(center + half);
 		float x0 = Math.Max(lo.x, 0), x1 = Math.Min(hi.x, Screen.width), y0 = Math.Max(lo.y, 0), y1 = Math.Min(hi.y, Screen.height);
 		if(x0 > x1 || y0 > y1) throw new ArgumentException(name + " is not on screen");
 		Vector3 point = new Vector3((x0 + x1) / 2, (y0 + y1) / 2, 0);

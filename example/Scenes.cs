@@ -102,7 +102,7 @@ public static class Scenes
 		screen.positions = new float[] { -10, 0 };
 		float[] ys = { -17, -6, -8, -6, -6, -6, 4, -23 };
 		string[][] words = {
-			new[] { "This is Robo Base.", "Das ist Robo Base." },
+			new[] { "These are your robots.", "Das sind deine Roboter." },
 			new[] { "Robots stand on coloured bases.", "Roboter stehen auf farbigen Basen." },
 			new[] { "One base is free.", "Eine Basis ist frei." },
 			new[] { "Tap a robot to move it along a line into the free base.", "Tippe einen Roboter an, um ihn in die freie Basis zu ziehen." },

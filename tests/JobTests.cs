@@ -28,9 +28,9 @@ public class JobTests : Play
 		Tap("TextNext");
 		Wait(2.1f);
 		string typed = Text("Intro 0 Text");
-		Assert.True(typed.Length > 0 && typed.Length < "This is Robo Base.".Length);
+		Assert.True(typed.Length > 0 && typed.Length < "These are your robots.".Length);
 		Tap("TextNext");
-		Assert.Equal("This is Robo Base.", Text("Intro 0 Text"));
+		Assert.Equal("These are your robots.", Text("Intro 0 Text"));
 		Wait(13);
 		Assert.Equal(SoundSources.instance.tutorialClip, SoundSources.instance.musicSource.clip);
 		Assert.Equal(-10, Camera.main.transform.position.y, 1);

@@ -14,7 +14,6 @@ public abstract class Play : IDisposable
 	/// <summary>Saved progress first ("key=value", numbers as ints), then the start scene.</summary>
 	protected void Start(params string[] saved)
 	{
-		Host.Reset();
 		PlayerPrefs.FilePath = prefs;
 		foreach(string s in saved)
 		{
