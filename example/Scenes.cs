@@ -246,7 +246,7 @@ public static class Scenes
 			if(c == colorType.Red) bush.AddComponent<RedAnimation>();
 			if(c == colorType.Green) bush.AddComponent<GreenAnimation>();
 			if(c == colorType.Orange) bush.AddComponent<OrangeAnimation>();
-			typeof(ObjectsManager).GetField(c == colorType.NONE ? "NONEDoodads" : c + "Doodads").SetValue(objects, new List<Doodads> { Prefab(doodad) });
+			typeof(ObjectsManager).GetField(c + "Doodads").SetValue(objects, new List<Doodads> { Prefab(doodad) });
 		}
 
 		// The star map: tutorial levels, three planets, a formation and the random mode.

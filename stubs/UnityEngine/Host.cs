@@ -33,7 +33,7 @@ namespace UnityEngine
 		static int suspended, frame;
 		public static bool quit;
 
-		public static IEnumerable<GameObject> Objects => Live.Where(g => !g.destroyed);
+		public static IEnumerable<GameObject> Objects => Live;
 
 		/// <summary>Forgets every object, scene and pending call, for a new start in the same process.</summary>
 		public static void Reset()
@@ -75,7 +75,7 @@ namespace UnityEngine
 			if(c is MonoBehaviour mb)
 			{
 				behaviours.Add(mb);
-				if(suspended == 0 && c.gameObject.activeInHierarchy && !IsPrefab(c.gameObject)) Wake(mb);
+				Awaken(c.gameObject);
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace UnityEngine
 			routines.Remove(r);
 		}
 
-		internal static void StopCoroutines(GameObject go)
+		internal static void StopCoroutines()
 		{
 			foreach(Routine r in routines.ToList())
 				if(!r.owner.gameObject.activeInHierarchy) End(r);

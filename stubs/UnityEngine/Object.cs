@@ -54,7 +54,7 @@ namespace UnityEngine
 			if(activeSelf == value) return;
 			activeSelf = value;
 			if(value) Host.Awaken(this);
-			else Host.StopCoroutines(this);
+			else Host.StopCoroutines();
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
