@@ -81,8 +81,8 @@ public class SoundSources : MonoBehaviour
 
 	public IEnumerator StopMusic(float time)
 	{
-		// Cancels any queued track change and star map start so that neither restarts playback
-		// after the pause.
+		// Cancels any queued track change so that it does not restart playback after the pause; a
+		// star map start checks isMuted after its own wait.
 		base.CancelInvoke("playNextMusicTrack");
 		base.StopCoroutine("StartStarmapMusic");
 		this.musicSource.DOFade(0f, time);
@@ -98,6 +98,12 @@ public class SoundSources : MonoBehaviour
 		{
 			base.CancelInvoke("playNextMusicTrack");
 			yield return base.StartCoroutine(this.StopMusic(3f));
+			// A mute during the fade-out ends this start here; StopMusic's stop by name does not
+			// reach a coroutine started from its enumerator.
+			if (this.isMuted)
+			{
+				yield break;
+			}
 			this.musicSource.DOFade(this.musicVolume, 6f);
 			this.musicSource.clip = this.starmapClip;
 			this.musicSource.Play();
@@ -161,6 +167,11 @@ public class SoundSources : MonoBehaviour
 	{
 		base.CancelInvoke("playNextMusicTrack");
 		yield return base.StartCoroutine(this.StopMusic(3f));
+		// Muted before or during the fade-out, the tutorial track does not start.
+		if (this.isMuted)
+		{
+			yield break;
+		}
 		this.musicSource.DOFade(this.musicVolume, 6f);
 		this.musicSource.clip = this.tutorialClip;
 		this.musicSource.Play();

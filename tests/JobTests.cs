@@ -284,11 +284,20 @@ public class JobTests : Play
 		Assert.False(SoundSources.instance.musicSource.isPlaying);
 		Assert.Equal(0.6f, Find("MuteLabel").GetComponent<TextMesh>().color.a, 2);
 		Tap("Mute");
+		Wait(1);
+		Tap("Mute");
+		Wait(4);
+		Assert.False(SoundSources.instance.musicSource.isPlaying);
+		Tap("Mute");
 		Wait(4);
 		Assert.True(SoundSources.instance.musicSource.isPlaying);
 		Assert.Equal(1, Find("Mute").GetComponent<SpriteRenderer>().color.a);
 		Wait(62);
 		Assert.Contains(SoundSources.instance.musicSource.clip, SoundSources.instance.musicTracks);
+		Tap("Mute");
+		Tap("TutorialButton");
+		Wait(8);
+		Assert.False(SoundSources.instance.musicSource.isPlaying);
 	}
 
 	[Fact]
