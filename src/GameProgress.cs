@@ -39,9 +39,7 @@ public class GameProgress : MonoBehaviour {
     {
         if (PlayerPrefs.HasKey("LastPlayed"))
         {
-            // The index is used directly, so a saved value equal to Count still passes this check
-            // and then reads past the list end.
-            if (LevelButtons.Count >= PlayerPrefs.GetInt("LastPlayed"))
+            if (LevelButtons.Count > PlayerPrefs.GetInt("LastPlayed"))
             {
                 if (LevelButtons[PlayerPrefs.GetInt("LastPlayed")] != null)
                 {
