@@ -219,6 +219,7 @@ public partial class LevelManager : MonoBehaviour
                 b.isFree = false;
             } else {
                 b.isFree = true;
+                b.curItem = null;
                 freeBase = b;
             }            
         }
