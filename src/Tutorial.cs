@@ -56,13 +56,13 @@ public class Tutorial : MonoBehaviour {
     }
 
     /// <summary>
-    /// The wait time is read when the wait starts, so a tap during the wait does not shorten it.
+    /// The wait time is read each frame, so a tap during the wait shortens it.
     /// </summary>
     public IEnumerator LoadNextTutotial() {   
          if(lastSeq != null) {
              sequences[cur].Disable();
              DoLastSequence();
-             yield return new WaitForSeconds(timeToNextTutorial);
+             for(float t = 0; t < timeToNextTutorial; t += Time.deltaTime) yield return null;
          }
 	GameManager.instance.ContinueToNextLevel();
     }
