@@ -483,7 +483,7 @@ public class GameManager : MonoBehaviour {
 
 	public IEnumerator SweetCameraShake(float amount, float delay) {
 		yield return new WaitForSeconds(delay);
-		cam.transform.DOShakePosition(0.1f, 0.1f, 7, 90f);
+		cam.transform.DOShakePosition(0.1f, amount, 7, 90f);
 		// The camera slides back to local zero after the 0.1s shake, so offsets do not build up.
 		cam.transform.DOLocalMove(Vector3.zero, 0.35f).SetDelay(0.2f);
 	}
@@ -499,6 +499,6 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void StopCameraShake() {
-		cam.transform.DOShakePosition(1f, 0.5f, 1, 10f).Kill(false);
+		if(tween != null) tween.Kill(false);
 	}
 }
