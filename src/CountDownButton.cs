@@ -94,11 +94,8 @@ public partial class CountDownButton : ButtonClass
 		PlayerPrefs.SetInt("FirstTimeTutorial", 1);
 		yield return new WaitForSeconds(6.2f);
 		
-		GameObject[] Particles2 = Particles;
-		
-		for (int i = 0; i < Particles2.Length; i ++)
+		foreach(GameObject item in Particles)
 		{
-			GameObject item = Particles2[i];
 			item.GetComponent<AudioSource>().DOFade(0,3);
 		}
 		

@@ -311,9 +311,7 @@ public class GameManager : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.1f);
 
-		LevelSelect nextLevel = nextTutorial;
-
-		SpawnGame(nextLevel);
+		SpawnGame(nextTutorial);
 		CurrentVorhang.Out();
 		busy = false;
 	}

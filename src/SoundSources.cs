@@ -126,8 +126,7 @@ public class SoundSources : MonoBehaviour
 		{
 			// Picks a random starting track; Range with int bounds excludes Count, so the index
 			// stays valid.
-			int clipNr = UnityEngine.Random.Range(0, this.musicTracks.Count);
-			this.clipNr = clipNr;
+			this.clipNr = UnityEngine.Random.Range(0, this.musicTracks.Count);
 			this.playNextMusicTrack();
 		}
 	}

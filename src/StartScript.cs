@@ -28,7 +28,6 @@ public class StartScript : MonoBehaviour
 
 	public IEnumerator Start()
 	{
-		Graphic[] array;
 		yield return new WaitForSeconds(0.5f);
 		this.LoadMain();
 		// A missing key means first run; a stored 0 starts neither branch.
@@ -43,10 +42,8 @@ public class StartScript : MonoBehaviour
 		{
 			base.StartCoroutine(this.SwitchToTutorial());
 		}
-		array = this.corners;
-		for (int i = 0; i < array.Length; i++)
+		foreach (Graphic graphic in this.corners)
 		{
-			Graphic graphic = array[i];
 			// The corners fade in after 2.5 seconds whichever branch was taken.
 			graphic.DOFade(1f, 0.75f).SetDelay(2.5f);
 		}
