@@ -7,7 +7,7 @@ public class CameraShake : MonoBehaviour
 	public float shakeAmount = 0.7f;
 	public float decreaseFactor = 1.0f;
 	public float shake = 4f;
-	private int i;
+	private int shaking;
 	
     void Start()
 	{
@@ -18,7 +18,7 @@ public class CameraShake : MonoBehaviour
 	{
 		// Jitters while shake is positive; it drains by deltaTime times decreaseFactor.
 		if(shake > 0){
-			i = 1;
+			shaking = 1;
 			transform.localPosition += Random.insideUnitSphere * shakeAmount;
 			shake -= Time.deltaTime*decreaseFactor;
 		}
@@ -29,13 +29,13 @@ public class CameraShake : MonoBehaviour
 	
 	void Reset()
 	{
-		// i records whether a shake ran, so the position is reset once and not every frame.
-		if (i == 0)
+		// shaking records whether a shake ran, so the position is reset once and not every frame.
+		if (shaking == 0)
 		{
 			return;
 		}
 		shake = 0.0f;
 		transform.localPosition = Vector3.zero;
-		i = 0;
+		shaking = 0;
 	}
 }

@@ -107,37 +107,37 @@ public class GameProgress : MonoBehaviour {
     // Save if Level is successfully played
     public void SaveSuccess (int nr, bool time, bool steps)
     {
-        int select1 = 0, select2 = 0;
+        int timeAward = 0, stepsAward = 0;
 
         LevelButtons[nr].Finished = true;
         if (time)
         {
             LevelButtons[nr].FinishedTime = true;
-            select1 = 1;
+            timeAward = 1;
         }
         else
         {
             // An award won in an earlier run is kept even when this run misses it.
-            if (LevelButtons[nr].FinishedTime) { select1 = 1; }
+            if (LevelButtons[nr].FinishedTime) { timeAward = 1; }
         }
 
         if (steps)
         {
             LevelButtons[nr].FinishedSteps = true;
-            select2 = 1;
+            stepsAward = 1;
         }
         else 
         {
-            if (LevelButtons[nr].FinishedSteps ) { select2 = 1; }
+            if (LevelButtons[nr].FinishedSteps ) { stepsAward = 1; }
         }
 
         // Saved as "lA" plus the level number: three characters for finished, time and steps, e.g.
         // time won earlier and steps now gives "111".
         string key = "lA" + nr;
 
-       string playerPrefValueS = "1"+ select1 + select2;
+       string playerPrefValues = "1"+ timeAward + stepsAward;
 
-        PlayerPrefs.SetString(key, playerPrefValueS);
+        PlayerPrefs.SetString(key, playerPrefValues);
 
         CheckAward(nr);
         LevelButtons[nr].UnlockNext();

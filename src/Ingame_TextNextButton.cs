@@ -5,7 +5,7 @@ public class Ingame_TextNextButton : ButtonClass
 	public bool oneUse;
 	public TutorialScreenIntro TutorialScreenIntro;
 	
-	private int i = 0;
+	private int presses = 0;
 	
 	public override void DoButton()
 	{
@@ -13,12 +13,12 @@ public class Ingame_TextNextButton : ButtonClass
 		{
 			// A one-use button goes silent after the first press and ignores later ones.
 			doSound = false;
-			if (i >= 1)
+			if (presses >= 1)
 			{
 				return;
 			}
 		}
-		i++;
+		presses++;
 
 		// An intro sequence takes priority over the level tutorial sequence.
 		if (TutorialScreenIntro != null)

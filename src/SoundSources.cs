@@ -68,13 +68,13 @@ public class SoundSources : MonoBehaviour
 			{
 				base.StartCoroutine(this.StartStarmapMusic());
 			}
-			foreach (TextMesh textMesh2 in this.muteButtons)
+			foreach (TextMesh textMesh in this.muteButtons)
 			{
-				textMesh2.color = new Color(textMesh2.color.r, textMesh2.color.g, textMesh2.color.b, 1f);
+				textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, 1f);
 			}
-			foreach (SpriteRenderer sprite2 in this.muteButtonSprites)
+			foreach (SpriteRenderer sprite in this.muteButtonSprites)
 			{
-				sprite2.color = new Color(sprite2.color.r, sprite2.color.g, sprite2.color.b, 1f);
+				sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1f);
 			}
 		}
 	}

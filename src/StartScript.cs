@@ -53,11 +53,11 @@ public class StartScript : MonoBehaviour
 
 	private IEnumerator SwitchToTutorial()
 	{
-		TutorialScreenIntro Tutorial = UnityEngine.Object.Instantiate<TutorialScreenIntro>(this.TutorialScreenIntro);
+		TutorialScreenIntro tutorialIntro = UnityEngine.Object.Instantiate<TutorialScreenIntro>(this.TutorialScreenIntro);
 		// Moves the camera to where the tutorial intro is shown.
 		this.camGroup.transform.position = new Vector3(-150f, -34.81f, -50f);
 		yield return new WaitForSeconds(0.5f);
-		base.StartCoroutine(Tutorial.Sequence0());
+		base.StartCoroutine(tutorialIntro.Sequence0());
 		yield break;
 	}
 
